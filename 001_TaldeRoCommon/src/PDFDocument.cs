@@ -67,14 +67,14 @@ namespace TaldeRo.Common {
 							// Element rules load as tag styles and class rules as named styles, so
 							// both are set before the HTML is parsed.
 							foreach (KeyValuePair<string, Dictionary<string, string>> StyleItem in Parser.Elements) {
-								SS.LoadTagStyle(StyleItem.Key, StyleItem.Value);
+								SS.LoadTagStyle(StyleItem.Key, new System.util.NullValueDictionary<string, string>(StyleItem.Value));
 							}
 							foreach (KeyValuePair<string, Dictionary<string, string>> StyleItem in Parser.Classes) {
-								SS.LoadStyle(StyleItem.Key, StyleItem.Value);
+								SS.LoadStyle(StyleItem.Key, new System.util.NullValueDictionary<string, string>(StyleItem.Value));
 							}
 							// The HTML is parsed into elements before the writer opens the
 							// document, so the parse does not depend on the document state.
-							HeaderHTML = HTMLWorker.ParseToList(sr, SS);
+							HeaderHTML = HtmlWorker.ParseToList(sr, SS);
 							PdfWriter writer = PdfWriter.GetInstance(doc, ms);
 							doc.Open();
 							doc.AddTitle(Title);

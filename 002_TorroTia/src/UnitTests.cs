@@ -202,5 +202,53 @@ namespace TorroTia
             Assert.AreEqual(cSSParser.Classes["bike"]["color"], "blue");
             Assert.AreEqual(cSSParser.Classes["bike"]["font-size"], "20px");
         }
+
+        [TestMethod]
+        [Owner("Taldero")]
+        public void PDFDocumentTest()
+        {
+            PDFDocument pdfDocument = new PDFDocument("Title", "Subject", "TaldeRo", " ", "css pdf", "<h1>Heading</h1><p class=\"car\">A car</p><p>Plain</p>", "h1 { color: red; } .car { font-size: 20px; }");
+            byte[] pdf = pdfDocument.PDF;
+
+            Assert.AreEqual("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+            // A blank Creator falls back to the Author.
+            Assert.AreEqual("TaldeRo", new iTextSharp.text.pdf.PdfReader(pdf).Info["Creator"]);
+        }
+
+        [TestMethod]
+        [Owner("Taldero")]
+        public void CSSParserRulesTest()
+        {
+            CSSParser cSSParser = new CSSParser("p { color: red; background: url(http://example.com/a.png) } /* p again */ .car{width:1px} p{color:blue}");
+
+            // ToString writes the rules back compact, in source order, with a selector written twice kept twice.
+            Assert.AreEqual("p{color:red;background:url(http://example.com/a.png);}.car{width:1px;}p{color:blue;}", cSSParser.ToString());
+            Assert.AreEqual(3, cSSParser.Styles.Count());
+            // In the dictionaries the two p rules merge and the later value wins.
+            Assert.AreEqual("blue", cSSParser.Elements["p"]["color"]);
+            Assert.AreEqual("url(http://example.com/a.png)", cSSParser.Elements["p"]["background"]);
+
+            cSSParser.Clear();
+            Assert.AreEqual(String.Empty, cSSParser.StyleSheet);
+            Assert.IsFalse(cSSParser.Any() || cSSParser.Elements.Any() || cSSParser.Classes.Any());
+
+            cSSParser.Read(null);
+            Assert.IsFalse(cSSParser.Styles.Any());
+
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(path, strStyles);
+            cSSParser.ReadCSSFile(path);
+            System.IO.File.Delete(path);
+            Assert.AreEqual(strStyles, cSSParser.StyleSheet);
+            Assert.AreEqual("body{padding:1px;color:red;}a{color:blue;font-size:20px;}.car{padding:1px;color:red;}.bike{color:blue;font-size:20px;}", cSSParser.ToString());
+        }
+
+        [TestMethod]
+        [Owner("Taldero")]
+        public void FixForWebTest()
+        {
+            // Chained as the web demo chains them, the line breaks stay whole tags.
+            Assert.AreEqual("a{<br/>&nbsp;&nbsp;&nbsp;&nbsp;b:&nbsp;c;<br/>}<br/>", "a{\r\n\tb: c;\n}\r".FixLineBreakForWeb().FixTabsForWeb().FixSpaceForWeb());
+        }
     }
 }
