@@ -49,8 +49,9 @@ namespace TaldeRo.Common {
 				bool IsClass = Selector.StartsWith(".");
 				Dictionary<String, Dictionary<String, string>> Rules = IsClass ? Classes : Elements;
 				string Name = IsClass ? Selector.Substring(1) : Selector;
-				if (!Rules.ContainsKey(Name)) { Rules[Name] = new Dictionary<String, string>(); }
-				foreach (KeyValuePair<String, string> Property in Properties) { Rules[Name][Property.Key] = Property.Value; }
+				Dictionary<String, string> Merged;
+				if (!Rules.TryGetValue(Name, out Merged)) { Rules[Name] = Merged = new Dictionary<String, string>(); }
+				foreach (KeyValuePair<String, string> Property in Properties) { Merged[Property.Key] = Property.Value; }
 			}
 		}
 		public void ReadCSSFile(string Path) {
