@@ -17,9 +17,14 @@ namespace TaldeRo.Common {
 	[DataContract]
 	public class PDFDocument : IPDFDocument {
 		public const string MIMETYPE = @"application/pdf";
-		[DataMember]
 		[XmlElement][SoapElement]
 		public Rectangle PageSize { get; set; }
+		// The data contract serializer cannot take iTextSharp's Rectangle, so the page size goes as its corners.
+		[DataMember(Name = "PageSize")]
+		private float[] PageSizeCorners {
+			get { return new float[] { PageSize.Left, PageSize.Bottom, PageSize.Right, PageSize.Top }; }
+			set { PageSize = new Rectangle(value[0], value[1], value[2], value[3]); }
+		}
 		[DataMember]
 		[SoapElement][XmlElement]
 		public float LeftMargin { get; set; }
@@ -99,6 +104,8 @@ namespace TaldeRo.Common {
 				}
 				return ReturnData;
 			}
+			// The data contract serializer needs a setter; the PDF is made anew from the other members.
+			private set { }
 		}
 		/// <summary>
 		/// The defaults are A4 with margins in points: 80 left, 50 right, 30 top, 65 bottom.

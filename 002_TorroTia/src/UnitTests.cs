@@ -213,6 +213,16 @@ namespace TorroTia
             Assert.AreEqual("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
             // A blank Creator falls back to the Author.
             Assert.AreEqual("TaldeRo", new iTextSharp.text.pdf.PdfReader(pdf).Info["Creator"]);
+            // The data contract serializer writes the document, its PDF among its members, and reads
+            // back one that makes the same PDF on the same page size.
+            System.Runtime.Serialization.DataContractSerializer serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(PDFDocument));
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, pdfDocument);
+            StringAssert.Contains(System.Text.Encoding.UTF8.GetString(stream.ToArray()), "<PDF>JVBER");
+            stream.Position = 0;
+            iTextSharp.text.pdf.PdfReader copy = new iTextSharp.text.pdf.PdfReader(((PDFDocument)serializer.ReadObject(stream)).PDF);
+            Assert.AreEqual("TaldeRo", copy.Info["Creator"]);
+            Assert.AreEqual(pdfDocument.PageSize.Width, copy.GetPageSize(1).Width);
         }
 
         [TestMethod]
