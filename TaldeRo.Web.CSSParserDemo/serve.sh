@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds the CSS parser demo and serves it on 127.0.0.1 with Mono's ASP.NET host
 # (fastcgi-mono-server4) behind nginx until it is stopped, then stops both.
-# Usage: bash 003_TaldeRoWebCSSParserDemo/serve.sh [PORT]   (PORT defaults to $PORT, else 8080)
+# Usage: bash TaldeRo.Web.CSSParserDemo/serve.sh [PORT]   (PORT defaults to $PORT, else 8080)
 set -euo pipefail
 cd "$(dirname "$0")"
 port=${1:-${PORT:-8080}}
