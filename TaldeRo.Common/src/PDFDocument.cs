@@ -65,9 +65,9 @@ namespace TaldeRo.Common {
 				byte[] ReturnData = null;
 				using (MemoryStream ms = new MemoryStream()) {
 					using (Document doc = new Document(PageSize, LeftMargin, RightMargin, TopMargin, BottomMargin)) {
-						using (StringReader sr = new System.IO.StringReader(HTMLContent)) {
+						using (StringReader sr = new StringReader(HTMLContent)) {
 							StyleSheet SS = new StyleSheet();
-							List<IElement> HeaderHTML = null;
+							List<IElement> HTMLElements = null;
 							ICSSParser Parser = new CSSParser(CSS);
 							// Element rules load as tag styles and class rules as named styles, so
 							// both are set before the HTML is parsed.
@@ -79,8 +79,8 @@ namespace TaldeRo.Common {
 							}
 							// The HTML is parsed into elements before the writer opens the
 							// document, so the parse does not depend on the document state.
-							HeaderHTML = HtmlWorker.ParseToList(sr, SS);
-							PdfWriter writer = PdfWriter.GetInstance(doc, ms);
+							HTMLElements = HtmlWorker.ParseToList(sr, SS);
+							PdfWriter.GetInstance(doc, ms);
 							doc.Open();
 							doc.AddTitle(Title);
 							doc.AddSubject(Subject);
@@ -93,7 +93,7 @@ namespace TaldeRo.Common {
 							doc.NewPage();
 							// Every parsed element goes in order onto the page opened above; if
 							// the content yields no elements, nothing is added.
-							for (int i = 0; i < HeaderHTML.Count; i++) { doc.Add(HeaderHTML[i]); }
+							for (int i = 0; i < HTMLElements.Count; i++) { doc.Add(HTMLElements[i]); }
 							// Closing the document flushes the PDF into the stream; the bytes are
 							// read only after this, because the buffer is still incomplete before
 							// it.
